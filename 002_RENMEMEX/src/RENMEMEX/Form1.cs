@@ -252,7 +252,7 @@ namespace RENMEMEX
                 {
                     string portName = comboBoxPorts.SelectedItem.ToString();
                     // 初始化波特率
-                    uint baudRate = 256000;
+                    int baudRate = 256000;
                     _serialService.Connect(portName, baudRate, Parity.None, 8, StopBits.One);
                    
                     // 发送串口服务
@@ -800,9 +800,6 @@ namespace RENMEMEX
                     FileName = localPath;
                     // 使用 FileInfo 的方式设置文件名
                     FileInfo newFile = new FileInfo(FileName);
-
-                    // 设置许可模式
-                    ExcelPackage.LicenseContext = OfficeOpenXml.LicenseContext.Commercial;
 
                     // 创建 Excel 包
                     using (ExcelPackage Mypackage = new ExcelPackage(newFile))
