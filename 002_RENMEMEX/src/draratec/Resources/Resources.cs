@@ -1,4 +1,4 @@
-namespace draratec.Resources {
+namespace RENMEMEX.Resources {
     /// <summary>
     ///   A strongly-typed resource class, for looking up localized strings, etc.
     /// </summary>
@@ -13,7 +13,7 @@ namespace draratec.Resources {
         
         /// <summary>
         /// Created on first use by the ResourceManager getter and then reused, so every property
-        /// below shares one lookup over the "draratec.Resources.Resources" manifest resources.
+        /// below shares one lookup over the "RENMEMEX.Resources.Resources" manifest resources.
         /// </summary>
         private static global::System.Resources.ResourceManager resourceMan;
         
@@ -39,7 +39,7 @@ namespace draratec.Resources {
                 if (object.ReferenceEquals(resourceMan, null)) {
                     // The base name must match the namespace and file name of the embedded .resx,
                     // or every string lookup will fail at run time.
-                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("draratec.Resources.Resources", typeof(Resources).Assembly);
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("RENMEMEX.Resources.Resources", typeof(Resources).Assembly);
                     resourceMan = temp;
                 }
                 return resourceMan;
@@ -206,15 +206,15 @@ namespace draratec.Resources {
             }
         }
         
-        internal static string ReadgroupBox_radioButtonAll_AllData {
+        internal static string ReadgroupBox_radioButtonAll_Text {
             get {
-                return ResourceManager.GetString("ReadgroupBox_radioButtonAll_AllData", resourceCulture);
+                return ResourceManager.GetString("ReadgroupBox_radioButtonAll_Text", resourceCulture);
             }
         }
         
-        internal static string ReadgroupBox_radioButtonSegment_Get {
+        internal static string ReadgroupBox_radioButtonSegment_Text {
             get {
-                return ResourceManager.GetString("ReadgroupBox_radioButtonSegment_Get", resourceCulture);
+                return ResourceManager.GetString("ReadgroupBox_radioButtonSegment_Text", resourceCulture);
             }
         }
         
