@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Concurrent;
 using System.Globalization;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using RENMEMEX;
+using Xunit;
+
+// One UI thread serves every test, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
 /// One UI thread with a message loop for all tests, as the program has one; forms are made on it
@@ -15,10 +20,11 @@ static class Ui
     // Work runs from a timer's Tick, as a click does from the message loop: Control.Invoke would run
     // it in the caller's execution context, where the UI thread's culture does not stay set.
     static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+    static readonly Thread thread;
 
     static Ui()
     {
-        var thread = new Thread(() =>
+        thread = new Thread(() =>
         {
             var timer = new System.Windows.Forms.Timer { Interval = 10 };
             timer.Tick += (s, e) =>
@@ -35,6 +41,8 @@ static class Ui
 
     public static T Run<T>(Func<T> job)
     {
+        if (Thread.CurrentThread == thread)
+            return job();
         T result = default;
         Exception error = null;
         using (var done = new ManualResetEventSlim())
@@ -53,6 +61,63 @@ static class Ui
     }
 
     public static void Run(Action job) => Run(() => { job(); return 0; });
+
+    /// <summary>Queues work without waiting for it, for a click that opens a modal dialog.</summary>
+    public static void Post(Action job) => work.Add(job);
+
+    /// <summary>Waits for the open message box, answers it as a user would and returns its text.</summary>
+    public static string Answer(DialogResult result, int milliseconds = 10000)
+    {
+        // The box's modal loop runs inside a queued job, so the box is reached through its own Invoke.
+        var end = DateTime.Now.AddMilliseconds(milliseconds);
+        Form box;
+        while ((box = OpenMessageBox()) == null)
+        {
+            if (DateTime.Now > end)
+                throw new TimeoutException("no message box");
+            Thread.Sleep(20);
+        }
+        return (string)box.Invoke(new Func<string>(() =>
+        {
+            box.DialogResult = result;
+            return Field<string>(box, "msgbox_text");
+        }));
+    }
+
+    static Form OpenMessageBox()
+    {
+        try
+        {
+            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.IsHandleCreated);
+        }
+        catch (InvalidOperationException)
+        {
+            return null; // the list changed while it was read
+        }
+    }
+
+    public static void ChoosePort(Form1 form, string port)
+    {
+        Run(() =>
+        {
+            var ports = Field<ComboBox>(form, "comboBoxPorts");
+            if (!ports.Items.Contains(port))
+                ports.Items.Add(port);
+            ports.SelectedItem = port;
+        });
+    }
+
+    /// <summary>Connects as a user does and answers as a meter of the given type with the given count.</summary>
+    public static void Connect(Form1 form, FarEnd meter, int type, int count)
+    {
+        ChoosePort(form, meter.Port);
+        Click(form, "btnConnect");
+        meter.ReadFrame();
+        meter.Write(FarEnd.Frame(0x11, (byte)(type >> 8), (byte)type, 0x00));
+        meter.ReadFrame();
+        meter.Write(FarEnd.Frame(0x22, (byte)(count >> 16), (byte)(count >> 8), (byte)count));
+        WaitFor(() => Field<Control>(form, "TotalNum").Text == count.ToString());
+    }
 
     public static Form1 NewForm()
     {

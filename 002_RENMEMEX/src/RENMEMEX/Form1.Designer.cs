@@ -118,7 +118,7 @@ namespace RENMEMEX
             this.groupBox1.Controls.Add(this.tablePanel);
             this.groupBox1.Controls.Add(this.panel2);
             resources.ApplyResources(this.groupBox1, "groupBox1");
-            this.groupBox1.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.groupBox1.ForeColor = System.Drawing.SystemColors.ControlText;
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.TabStop = false;
             // 
@@ -234,7 +234,7 @@ namespace RENMEMEX
             this.ReadgroupBox.Controls.Add(this.radioButtonAll);
             this.ReadgroupBox.Controls.Add(this.radioButtonSegment);
             resources.ApplyResources(this.ReadgroupBox, "ReadgroupBox");
-            this.ReadgroupBox.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            this.ReadgroupBox.ForeColor = System.Drawing.SystemColors.ControlText;
             this.ReadgroupBox.Name = "ReadgroupBox";
             this.ReadgroupBox.TabStop = false;
             // 
@@ -345,7 +345,7 @@ namespace RENMEMEX
             dataGridViewCellStyle24.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleLeft;
             dataGridViewCellStyle24.BackColor = System.Drawing.SystemColors.Window;
             dataGridViewCellStyle24.Font = new System.Drawing.Font("Microsoft YaHei UI", 9F);
-            dataGridViewCellStyle24.ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            dataGridViewCellStyle24.ForeColor = System.Drawing.SystemColors.ControlText;
             dataGridViewCellStyle24.SelectionBackColor = System.Drawing.SystemColors.Highlight;
             dataGridViewCellStyle24.SelectionForeColor = System.Drawing.SystemColors.HighlightText;
             dataGridViewCellStyle24.WrapMode = System.Windows.Forms.DataGridViewTriState.False;

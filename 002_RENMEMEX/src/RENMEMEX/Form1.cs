@@ -211,6 +211,12 @@ namespace RENMEMEX
                         TotalRefresh.Visible = false;
                         currentSelection = null;
                     }
+                    else
+                    {
+                        // No keeps the connection: the button comes back and the meter stays known.
+                        btnConnect.Enabled = true;
+                        return;
+                    }
                 }
                 else
                 {
