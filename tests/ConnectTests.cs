@@ -33,7 +33,7 @@ public class ConnectTests
             }
             finally
             {
-                Ui.Run(() => form.Close());
+                Ui.Close(form);
             }
         }
     }
@@ -64,7 +64,7 @@ public class ConnectTests
             }
             finally
             {
-                Ui.Run(() => form.Close());
+                Ui.Close(form);
             }
         }
     }
@@ -102,7 +102,7 @@ public class ConnectTests
             }
             finally
             {
-                Ui.Run(() => form.Close());
+                Ui.Close(form);
             }
         }
     }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Threading;
@@ -14,6 +15,7 @@ sealed class FarEnd : IDisposable
     readonly Process socat;
     readonly FileStream input, output;
     public readonly string Port;
+    Task<byte[]> pending;
 
     public FarEnd()
     {
@@ -30,17 +32,21 @@ sealed class FarEnd : IDisposable
     /// <summary>The next request the program sent, whole (its length is byte [1]).</summary>
     public byte[] ReadFrame(int milliseconds = 5000)
     {
-        var read = Task.Run(() =>
-        {
-            var head = ReadExactly(2);
-            var frame = new byte[head[1]];
-            head.CopyTo(frame, 0);
-            ReadExactly(frame.Length - 2).CopyTo(frame, 2);
-            return frame;
-        });
-        if (!read.Wait(milliseconds))
+        // A read that timed out goes on, and the next call takes its frame.
+        if (pending == null)
+            pending = Task.Run(() =>
+            {
+                var head = ReadExactly(2);
+                var frame = new byte[head[1]];
+                head.CopyTo(frame, 0);
+                ReadExactly(frame.Length - 2).CopyTo(frame, 2);
+                return frame;
+            });
+        if (!pending.Wait(milliseconds))
             throw new TimeoutException("no request from the program");
-        return read.Result;
+        var read = pending.Result;
+        pending = null;
+        return read;
     }
 
     byte[] ReadExactly(int count)
@@ -67,6 +73,18 @@ sealed class FarEnd : IDisposable
         frame[frame.Length - 2] = CRC_8.CRC8(frame, frame.Length - 2);
         frame[frame.Length - 1] = 0x55;
         return frame;
+    }
+
+    /// <summary>
+    /// A record frame taken on 2025-03-04 05:06:07; readings: 18 triples of raw value, decimals and
+    /// unit code, in the frame's order U1 U2 U3 I1 I2 I3 F1 F2 F3 P1 P2 P3 S1 S2 S3 PF1 PF2 PF3.
+    /// </summary>
+    public static byte[] Record(int sno, params int[] readings)
+    {
+        var body = new List<byte> { 0x33, (byte)(sno >> 16), (byte)(sno >> 8), (byte)sno, 25, 3, 4, 5, 6, 7 };
+        for (int i = 0; i < readings.Length; i += 3)
+            body.AddRange(new[] { (byte)(readings[i] >> 8), (byte)readings[i], (byte)readings[i + 1], (byte)readings[i + 2] });
+        return Frame(body.ToArray());
     }
 
     public void Dispose()

@@ -32,7 +32,7 @@ public class LanguageTests
         }
         finally
         {
-            Ui.Run(() => form.Close());
+            Ui.Close(form);
         }
     }
 }

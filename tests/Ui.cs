@@ -130,6 +130,17 @@ static class Ui
         });
     }
 
+    /// <summary>Hands a frame to Form1 as SerialPortService does, for frames the port cannot make.</summary>
+    public static void Receive(Form1 form, byte[] frame) =>
+        typeof(Form1).GetMethod("OnSerialDataReceived", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, frame });
+
+    /// <summary>Closes the form; its timer, which outlives it here as the program never does, stops too.</summary>
+    public static void Close(Form1 form) => Run(() =>
+    {
+        Field<System.Windows.Forms.Timer>(form, "T").Stop();
+        form.Close();
+    });
+
     public static T Field<T>(object owner, string name) =>
         (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
 
