@@ -69,14 +69,7 @@ static class Ui
     public static string Answer(DialogResult result, int milliseconds = 10000)
     {
         // The box's modal loop runs inside a queued job, so the box is reached through its own Invoke.
-        var end = DateTime.Now.AddMilliseconds(milliseconds);
-        Form box;
-        while ((box = OpenMessageBox()) == null)
-        {
-            if (DateTime.Now > end)
-                throw new TimeoutException("no message box");
-            Thread.Sleep(20);
-        }
+        var box = WaitForOpen("MessageBoxForm", milliseconds);
         return (string)box.Invoke(new Func<string>(() =>
         {
             box.DialogResult = result;
@@ -84,15 +77,40 @@ static class Ui
         }));
     }
 
-    static Form OpenMessageBox()
+    /// <summary>Waits for the open save dialog, types the path as the file name, clicks Save and returns the name it offered.</summary>
+    public static string Save(string path)
     {
-        try
+        var dialog = WaitForOpen("DialogForm", 10000);
+        var offered = (string)dialog.Invoke(new Func<string>(() =>
         {
-            return Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.IsHandleCreated);
-        }
-        catch (InvalidOperationException)
+            var name = dialog.Controls.OfType<ComboBox>().First(box => box.DropDownStyle != ComboBoxStyle.DropDownList);
+            string text = name.Text;
+            name.Text = path;
+            return text;
+        }));
+        // not waited for: Save may open a message box of its own
+        dialog.BeginInvoke(new Action(() => dialog.Controls.OfType<Button>().First(button => button.Text == "Save").PerformClick()));
+        return offered;
+    }
+
+    static Form WaitForOpen(string type, int milliseconds)
+    {
+        var end = DateTime.Now.AddMilliseconds(milliseconds);
+        while (true)
         {
-            return null; // the list changed while it was read
+            try
+            {
+                var open = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == type && f.IsHandleCreated);
+                if (open != null)
+                    return open;
+            }
+            catch (InvalidOperationException)
+            {
+                // the list changed while it was read
+            }
+            if (DateTime.Now > end)
+                throw new TimeoutException("no " + type);
+            Thread.Sleep(20);
         }
     }
 
