@@ -15,18 +15,20 @@ sealed class FarEnd : IDisposable
     readonly Process socat;
     readonly FileStream input, output;
     public readonly string Port;
+    readonly string meterEnd;
     Task<byte[]> pending;
 
     public FarEnd()
     {
         string name = "/tmp/renmemex-test-" + Guid.NewGuid().ToString("N").Substring(0, 8);
         Port = name + "-port";
+        meterEnd = name + "-meter";
         socat = Process.Start(new ProcessStartInfo("socat",
-            $"pty,raw,echo=0,link={Port} pty,raw,echo=0,link={name}-meter") { UseShellExecute = false });
-        for (int i = 0; i < 100 && !(File.Exists(Port) && File.Exists(name + "-meter")); i++)
+            $"pty,raw,echo=0,link={Port} pty,raw,echo=0,link={meterEnd}") { UseShellExecute = false });
+        for (int i = 0; i < 100 && !(File.Exists(Port) && File.Exists(meterEnd)); i++)
             Thread.Sleep(50);
-        input = new FileStream(name + "-meter", FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
-        output = new FileStream(name + "-meter", FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
+        input = new FileStream(meterEnd, FileMode.Open, FileAccess.Read, FileShare.ReadWrite, 1);
+        output = new FileStream(meterEnd, FileMode.Open, FileAccess.Write, FileShare.ReadWrite, 1);
     }
 
     /// <summary>The next request the program sent, whole (its length is byte [1]).</summary>
@@ -92,5 +94,7 @@ sealed class FarEnd : IDisposable
         if (!socat.HasExited)
             socat.Kill();
         socat.WaitForExit();
+        File.Delete(Port);
+        File.Delete(meterEnd);
     }
 }

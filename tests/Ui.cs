@@ -33,6 +33,8 @@ static class Ui
                     next();
             };
             timer.Start();
+            // as in the program, where Form1 is made on the thread that runs its message loop
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             Application.Run();
         }) { IsBackground = true };
         thread.SetApartmentState(ApartmentState.STA);
