@@ -32,13 +32,9 @@ public class ExportTests
             try
             {
                 Ui.Connect(form, meter, 8430, 55);
-                Ui.Click(form, "GetDatebutton");
-                Ui.Click(form, "buttonIsGet");
-                meter.ReadFrame();
-                for (int sno = 1; sno <= 55; sno++)
-                    meter.Write(FarEnd.Record(sno, Enumerable.Range(0, 18).SelectMany(i => new[] { sno * 100 + i, 1, 2 }).ToArray()));
-                meter.Write(FarEnd.Frame(0x44, 0, 0, 0));
-                Ui.WaitFor(() => Ui.Field<Button>(form, "BtnExportData").Enabled);
+                Ui.Read(form, meter, Enumerable.Range(1, 55)
+                    .Select(sno => FarEnd.Record(sno, Enumerable.Range(0, 18).SelectMany(i => new[] { sno * 100 + i, 1, 2 }).ToArray()))
+                    .ToArray());
 
                 Ui.Post(() => Ui.Click(form, "BtnExportData"));
                 Assert.StartsWith("form_" + DateTime.Now.ToString("yyyyMMdd"), Ui.Save(path));

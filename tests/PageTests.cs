@@ -68,13 +68,8 @@ public class PageTests
             try
             {
                 Ui.Connect(form, meter, 8400, 2);
-                Ui.Click(form, "GetDatebutton");
-                Ui.Click(form, "buttonIsGet");
-                meter.ReadFrame();
-                meter.Write(FarEnd.Record(1, new int[54]));
-                meter.Write(FarEnd.Record(2, new int[54]));
-                meter.Write(FarEnd.Frame(0x44, 0, 0, 0));
-                Ui.WaitFor(() => Ui.Field<Button>(form, "TotalRefresh").Enabled && Rows(form) == 2);
+                Ui.Read(form, meter, FarEnd.Record(1, new int[54]), FarEnd.Record(2, new int[54]));
+                Assert.Equal(2, Rows(form));
 
                 Ui.Click(form, "TotalRefresh");
                 Assert.Equal(0, Rows(form));

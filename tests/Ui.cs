@@ -150,6 +150,18 @@ static class Ui
         });
     }
 
+    /// <summary>Reads the range the read box offers, answering with the given record frames and the stop frame.</summary>
+    public static void Read(Form1 form, FarEnd meter, params byte[][] records)
+    {
+        Click(form, "GetDatebutton");
+        Click(form, "buttonIsGet");
+        meter.ReadFrame();
+        foreach (var record in records)
+            meter.Write(record);
+        meter.Write(FarEnd.Frame(0x44, 0, 0, 0));
+        WaitFor(() => Field<Button>(form, "BtnExportData").Enabled);
+    }
+
     /// <summary>Hands a frame to Form1 as SerialPortService does, for frames the port cannot make.</summary>
     public static void Receive(Form1 form, byte[] frame) =>
         typeof(Form1).GetMethod("OnSerialDataReceived", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null, frame });

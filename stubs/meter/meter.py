@@ -64,7 +64,7 @@ def record(sno, row):
 def main():
     meter_type, csv_path, pty = sys.argv[1:4]
     with open(csv_path, newline='') as f:
-        rows = list(csv.DictReader(f))
+        rows = list(csv.DictReader(line for line in f if not line.startswith('#')))
     fd = os.open(pty, os.O_RDWR | os.O_NOCTTY)
     pending = b''
     while True:

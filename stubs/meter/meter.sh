@@ -11,4 +11,4 @@ socat_pid=$!
 for _ in $(seq 50); do [ -e "$port" ] && [ -e "$far" ] && break; sleep 0.1; done
 python3 "$(dirname "$0")/meter.py" "$type" "$csv" "$far" &
 echo "$socat_pid $!" >> /tmp/renmemex-meter.pids
-echo "meter $type with $(($(wc -l < "$csv") - 1)) records on $port"
+echo "meter $type with $(($(grep -vc '^#' "$csv") - 1)) records on $port"
