@@ -82,8 +82,7 @@ namespace System.IO.Ports
             if (!_open)
                 return;
             _open = false;
-            if (_reader != Thread.CurrentThread)
-                _reader.Join();
+            _reader.Join();
             close(_fd);
             _fd = -1;
             lock (_received) _received.Clear();
