@@ -8,7 +8,7 @@ using Xunit;
 
 public class ExportTests
 {
-    static string NewPath() => Path.Combine(Path.GetTempPath(), "renmemex-test-" + Guid.NewGuid().ToString("N") + ".xls");
+    static string NewPath() => Path.Combine(Path.GetTempPath(), "renmemex-test-" + Guid.NewGuid().ToString("N") + ".xlsx");
 
     static string[][] Cells(string path)
     {
@@ -37,7 +37,8 @@ public class ExportTests
                     .ToArray());
 
                 Ui.Post(() => Ui.Click(form, "BtnExportData"));
-                Assert.StartsWith("form_" + DateTime.Now.ToString("yyyyMMdd"), Ui.Save(path));
+                // a name typed without an extension takes the default type's, which is the content's
+                Assert.StartsWith("form_" + DateTime.Now.ToString("yyyyMMdd"), Ui.Save(Path.ChangeExtension(path, null)));
                 Assert.Equal("Export done. Open the file now?", Ui.Answer(DialogResult.No));
 
                 var cells = Cells(path);

@@ -38,11 +38,9 @@ public class SerialPortServiceTests
                 Ui.WaitFor(() => frames.Count == 2);
                 Assert.Equal(Count, frames[1]);
 
-                // BB 08 then a whole frame: the first try ends in 05, not 55, so only its 0xBB goes
-                // and the frame inside is found with the next bytes
-                meter.Write(new byte[] { 0xBB, 0x08 }.Concat(Count).ToArray());
-                Thread.Sleep(200);
-                meter.Write(Stop);
+                // BB 08 then two whole frames, and nothing after them: the first try ends in 05, not
+                // 55, so only its 0xBB goes and both frames behind it are found at once
+                meter.Write(new byte[] { 0xBB, 0x08 }.Concat(Count).Concat(Stop).ToArray());
                 Ui.WaitFor(() => frames.Count == 4);
                 Assert.Equal(Count, frames[2]);
                 Assert.Equal(Stop, frames[3]);
@@ -52,6 +50,11 @@ public class SerialPortServiceTests
                 Ui.WaitFor(() => frames.Count == 6);
                 Assert.Equal(Count, frames[4]);
                 Assert.Equal(Stop, frames[5]);
+
+                // a length below the smallest frame (here 0) is a false start too, not an error
+                meter.Write(new byte[] { 0xBB, 0x00 }.Concat(Count).ToArray());
+                Ui.WaitFor(() => frames.Count == 7);
+                Assert.Equal(Count, frames[6]);
             }
             finally
             {

@@ -152,8 +152,13 @@ namespace RENMEMEX
                     _dataBuffer.AddRange(newData);
 
                     // 尝试提取完整的数据包
-                    while (TryGetCompletePacket(out byte[] completePacket, out int packetLength))
+                    // Goes on while a try takes bytes: a frame, or a false start with frames behind it.
+                    int countBefore = -1;
+                    while (countBefore != _dataBuffer.Count)
                     {
+                        countBefore = _dataBuffer.Count;
+                        if (!TryGetCompletePacket(out byte[] completePacket, out int packetLength))
+                            continue;
 
                         // 从缓冲区中移除已经处理的数据包，并在UI线程中触发事件
                         {
@@ -236,10 +241,10 @@ namespace RENMEMEX
 
             int actualP2Index = expectedLength - 1;
 
-            // A missing trailer means this 0xBB was not a real header. Only that byte is dropped,
-            // and because false ends the caller's loop, the search for the next header waits for
-            // the next DataReceived.
-            if (_dataBuffer[actualP2Index] != expectedP2)
+            // A missing trailer, or a length below the 4-byte minimum, means this 0xBB was not a
+            // real header. Only that byte is dropped, and the caller, seeing bytes go, searches for
+            // the next header at once.
+            if (expectedLength < 4 || _dataBuffer[actualP2Index] != expectedP2)
             {
                 _dataBuffer.RemoveAt(0);
                 return false;

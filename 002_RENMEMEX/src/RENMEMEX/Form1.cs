@@ -789,7 +789,7 @@ namespace RENMEMEX
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.Title = LanguageManager.GetString("Message_ExportTitle");
             saveFileDialog.Filter = "Microsoft Office Excel(*.xls)|*.xls|Microsoft Office Excel(*.xlsx)|*.xlsx";
-            saveFileDialog.FilterIndex = 1;
+            saveFileDialog.FilterIndex = 2; // the package writes xlsx
             saveFileDialog.AddExtension = true;
             saveFileDialog.InitialDirectory = "C:\\MyFolder";
             saveFileDialog.RestoreDirectory = true;

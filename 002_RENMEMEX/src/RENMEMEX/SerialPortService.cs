@@ -166,21 +166,23 @@ namespace RENMEMEX
         private void OnDataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             // Runs on a serial port worker thread. Every access to _dataBuffer holds _bufferLock.
+            // The port is the sender, as Disconnect on the UI thread may null _serialPort meanwhile.
+            SerialPort port = (SerialPort)sender;
             try
             {
-                if (!_serialPort.IsOpen)
+                if (!port.IsOpen)
                 {
                     return;
                 }
 
                 // 读取当前可用的所有数据
-                int bytesToRead = _serialPort.BytesToRead;
+                int bytesToRead = port.BytesToRead;
                 if (bytesToRead <= 0)
                 {
                     return;
                 }
                 byte[] readBuffer = new byte[bytesToRead];
-                int actualRead = _serialPort.Read(readBuffer, 0, readBuffer.Length);
+                int actualRead = port.Read(readBuffer, 0, readBuffer.Length);
                 // Read may return fewer bytes than BytesToRead reported.
                 if (actualRead < readBuffer.Length)
                 {
@@ -202,10 +204,14 @@ namespace RENMEMEX
                     while (true)
                     {
                         byte[] completePacket; int totalLength;
+                        int countBefore = _dataBuffer.Count;
                         // Loops so that several frames arriving in one read each raise their own
-                        // event.
+                        // event. A try that dropped bytes (a false start) is followed by another, so
+                        // the frames behind it are not left waiting for the next read.
                         if (!TryGetCompletePacket(out completePacket, out totalLength))
                         {
+                            if (_dataBuffer.Count < countBefore)
+                                continue;
                             // 没有完整帧，退出解析循环等待更多数据
                             break;
                         }
@@ -227,6 +233,11 @@ namespace RENMEMEX
             }
             catch (Exception ex)
             {
+                // A port that Disconnect closed during this read is no receive error.
+                if (!port.IsOpen)
+                {
+                    return;
+                }
                 OnErrorOccurred($"接收数据错误: {ex.Message}");
                 lock (_bufferLock)
                 {
@@ -303,9 +314,9 @@ namespace RENMEMEX
             byte expectedEnd = FRAME_END;
             int endIndex = frameLength - 1;
 
-            // Only the leading 0xBB is dropped, so a later 0xBB can start the next try. Returning
-            // false ends the caller's loop for this read.
-            if (_dataBuffer[endIndex] != expectedEnd)
+            // Only the leading 0xBB is dropped, so a later 0xBB can start the next try, which the
+            // caller makes at once. A length below the smallest frame is such a false start too.
+            if (frameLength < MIN_FRAME_SIZE || _dataBuffer[endIndex] != expectedEnd)
             {
                 // 结束符不匹配，丢弃起始符继续查找
                 _dataBuffer.RemoveAt(0);
