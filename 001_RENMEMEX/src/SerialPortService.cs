@@ -128,14 +128,16 @@ namespace RENMEMEX
         /// </summary>
         private void OnDataReceived(object sender, SerialDataReceivedEventArgs e)
         {
+            // The port is the sender, as Disconnect on the UI thread may null _serialPort meanwhile.
+            SerialPort port = (SerialPort)sender;
             try
             {
-                if (!_serialPort.IsOpen || _serialPort.BytesToRead <= 0)
+                if (!port.IsOpen || port.BytesToRead <= 0)
                     return;
 
                 // 立即读取所有可用数据，避免多次读取
-                byte[] newData = new byte[_serialPort.BytesToRead];
-                int bytesRead = _serialPort.Read(newData, 0, newData.Length);
+                byte[] newData = new byte[port.BytesToRead];
+                int bytesRead = port.Read(newData, 0, newData.Length);
 
                 lock (_bufferLock)
                 {
@@ -178,6 +180,9 @@ namespace RENMEMEX
         }
             catch (Exception ex)
             {
+                // A port that Disconnect closed during this read is no receive error.
+                if (!port.IsOpen)
+                    return;
                 OnErrorOccurred($"接收数据错误: {ex.Message}");
                 lock (_bufferLock)
                 {
