@@ -26,6 +26,10 @@ static class Ui
     {
         thread = new Thread(() =>
         {
+            // Mono's file dialog opens in the folder it last saved to, kept in its settings in the
+            // home folder; one that is gone since (an earlier clone's) makes every Save refuse.
+            typeof(Form).Assembly.GetType("System.Windows.Forms.MWFConfig")?.GetMethod("SetValue")
+                .Invoke(null, new object[] { "FileDialog", "LastFolder", System.IO.Path.GetTempPath() });
             var timer = new System.Windows.Forms.Timer { Interval = 10 };
             timer.Tick += (s, e) =>
             {
@@ -55,7 +59,9 @@ static class Ui
                 catch (Exception ex) { error = ex; }
                 done.Set();
             });
-            done.Wait();
+            // a job that opens a dialog that nobody answers would hold the UI thread for good
+            if (!done.Wait(60000))
+                throw new TimeoutException("the UI thread is held");
         }
         if (error != null)
             throw new TargetInvocationException(error);
