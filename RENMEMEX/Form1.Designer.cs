@@ -590,7 +590,7 @@ namespace RENMEMEX
             this.comboBoxPorts.FormattingEnabled = true;
             resources.ApplyResources(this.comboBoxPorts, "comboBoxPorts");
             this.comboBoxPorts.Name = "comboBoxPorts";
-            this.comboBoxPorts.SelectedIndexChanged += new System.EventHandler(this.ComboBox1_SelectedIndexChanged);
+            this.comboBoxPorts.SelectedIndexChanged += new System.EventHandler(this.ComboBoxPorts_SelectedIndexChanged);
             // 
             // btnConnect
             // 

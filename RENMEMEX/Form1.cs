@@ -27,11 +27,11 @@ namespace RENMEMEX
         private const int DBT_DEVNODES_CHANGED = 0x0007;
         private BindingList<Device> devicesData = new BindingList<Device>();
         /// <summary>
-        /// dataCount is the meter's record count, and num counts records received in the current
-        /// transfer.
+        /// dataCount is the meter's record count, and receivedCount counts records received in
+        /// the current transfer.
         /// </summary>
         public int dataCount = 0;   //总采集数
-        public int num = 0; //已接受数据条数
+        public int receivedCount = 0; //已接受数据条数
         public int dataGroupBegin = 1;  //所读取的数据点起始
         public int dataGroupEnd = 10000;    //所读取的数据点终止
         public int device_type = -1;       //设备型号
@@ -60,7 +60,7 @@ namespace RENMEMEX
         public string s3 = "";
         public string f3 = "";
         public string pf3 = "";
-        private System.Windows.Forms.Timer T = new System.Windows.Forms.Timer();   //定时器
+        private System.Windows.Forms.Timer _responseTimer = new System.Windows.Forms.Timer();   //定时器
 
         /// <summary>
         /// Last valid page text, restored when the page box gets text that is not a number.
@@ -82,9 +82,9 @@ namespace RENMEMEX
             _serialService.ConnectionStatusChanged += OnConnectionStatusChanged;
 
             // 初始化定时器，3秒无响应视为异常
-            T.Tick += new EventHandler(receiveData_Tick);
-            T.Interval = 3000; // 限定时间，单位毫秒
-            T.Enabled = false;
+            _responseTimer.Tick += new EventHandler(receiveData_Tick);
+            _responseTimer.Interval = 3000; // 限定时间，单位毫秒
+            _responseTimer.Enabled = false;
 
             InitializeUI();
             InitializeLanguage();
@@ -98,7 +98,7 @@ namespace RENMEMEX
         {
             
             // Stopped first so the timeout fires only once per start.
-            T.Stop(); // 停止定时器
+            _responseTimer.Stop(); // 停止定时器
 
             // device_type stays -1 until a type reply arrives, so this tells a connect timeout
             // apart from a timeout during a transfer.
@@ -173,7 +173,7 @@ namespace RENMEMEX
             comboBoxPorts.Items.AddRange(ports); //tolist放入适配器列表
 
             // Keeps the previously connected port selected if it is still present. Otherwise the
-            // first port is chosen. Either assignment raises ComboBox1_SelectedIndexChanged.
+            // first port is chosen. Either assignment raises ComboBoxPorts_SelectedIndexChanged.
             if (!string.IsNullOrEmpty(this.currentSelection) && comboBoxPorts.Items.Contains(this.currentSelection) )
             {
                comboBoxPorts.SelectedItem = this.currentSelection;
@@ -265,7 +265,7 @@ namespace RENMEMEX
                     byte[] data = new byte[] {0xAA,0x08,0x11,0x00, 0x00,0x00,0x73, 0x55};
                     // The timer starts before the request is sent. If no type reply stops it
                     // within 3 s, receiveData_Tick sees device_type -1 and drops the connection.
-                    T.Start();
+                    _responseTimer.Start();
                     // Index 6 is overwritten with the CRC of bytes 0 to 5, so the value written
                     // there in the array literal never goes out.
                     data[6] = CRC_8.CRC8(data, 6);
@@ -312,14 +312,14 @@ namespace RENMEMEX
 
                         // The type reply ends the connect timeout, and no timer runs again until
                         // GetData.
-                        T.Stop();   //查询成功，停止计时
+                        _responseTimer.Stop();   //查询成功，停止计时
 
                         ConStatuLabel.Text = _serialService.IsConnected ? LanguageManager.GetString("panel2_ConStatuLabel_Connected") : LanguageManager.GetString("panel2_ConStatuLabel_Text");
                         btnConnect.Text = _serialService.IsConnected ? LanguageManager.GetString("btnConnect_No") : LanguageManager.GetString("panel2_btnConnect_Text");
                         btnConnect.Enabled = true;
 
-                        // A non-null currentSelection marks the port the meter answered on.
-                        // WndProc and ComboBox1_SelectedIndexChanged use it as the connected flag.
+                        // A non-null currentSelection marks the port the meter answered on. WndProc
+                        // and ComboBoxPorts_SelectedIndexChanged use it as the connected flag.
                         currentSelection = comboBoxPorts.SelectedItem.ToString();
                         // The type is read from bytes 3 and 4 as one big-endian number. For
                         // example, 0x20,0xD0 gives 8400 and 0x20,0xEE gives 8430. Only those two
@@ -359,8 +359,8 @@ namespace RENMEMEX
 
                         // The 3-second timeout restarts on every record frame, so it limits the
                         // gap between frames, not the whole transfer.
-                        T.Stop();
-                        T.Start();
+                        _responseTimer.Stop();
+                        _responseTimer.Start();
                         // A record frame is 0x56 = 86 bytes long, and its fields reach index 83.
                         // Any other length takes the branch below.
                         if (text[1] == "56")
@@ -424,17 +424,17 @@ namespace RENMEMEX
                                 }
                                 // Only the first 50 records go straight into the grid, which is
                                 // page 1. Later pages are filled from _devices by setRecordData.
-                                if (num < 50)
+                                if (receivedCount < 50)
                                     devicesData.Add(_devices[_devices.Count - 1]);
-                                num++;
+                                receivedCount++;
                                 // Progress is received / requested, rounded to two places, times
                                 // 100. For example, 50 of 200 gives 0.25, shown as 25.
-                                progressBarTabel.Value = (int)(Math.Round(num / (double)(dataGroupEnd - dataGroupBegin + 1), 2) * 100);
-                                ReceiveNum.Text = num.ToString();
+                                progressBarTabel.Value = (int)(Math.Round(receivedCount / (double)(dataGroupEnd - dataGroupBegin + 1), 2) * 100);
+                                ReceiveNum.Text = receivedCount.ToString();
                                 label2.Text = LanguageManager.GetString("tablePanel_label2_Text") + Math.Ceiling((_devices.Count) / 50.0f).ToString();
 
                                 // 隐藏进度条
-                                if (num == (dataGroupEnd - dataGroupBegin + 1))
+                                if (receivedCount == (dataGroupEnd - dataGroupBegin + 1))
                                 {
                                     progressBarTabel.Visible = false;
                                 }
@@ -457,7 +457,7 @@ namespace RENMEMEX
 
                         // The meter's stop frame ends the transfer. The controls disabled in
                         // ButtonIsGet_Click are re-enabled here.
-                        T.Stop();
+                        _responseTimer.Stop();
 
                         GetDatebutton.Enabled = true;
                         btnConnect.Enabled = true;
@@ -510,14 +510,14 @@ namespace RENMEMEX
                 // selected, the meter is treated as unplugged and the UI is reset.
                 if (!_serialService.IsConnected && currentSelection != null && comboBoxPorts.Items.Count > 0 )
                 {
-                    T.Stop();   //停止计时
+                    _responseTimer.Stop();   //停止计时
                     _serialService.Disconnect();
                     ConStatuLabel.Text = LanguageManager.GetString("panel2_ConStatuLabel_Text");
                     btnConnect.Text = LanguageManager.GetString("panel2_btnConnect_Text");
                     btnConnect.Enabled = true;
                     // currentSelection is cleared before SelectedItem is set to null.
-                    // ComboBox1_SelectedIndexChanged then short-circuits before it calls ToString
-                    // on a null item.
+                    // ComboBoxPorts_SelectedIndexChanged then short-circuits before it calls
+                    // ToString on a null item.
                     currentSelection = null;
                     comboBoxPorts.Text = "";
                     comboBoxPorts.SelectedItem = null;
@@ -582,7 +582,7 @@ namespace RENMEMEX
 
         }
 
-        private void ComboBox1_SelectedIndexChanged(object sender, EventArgs e)
+        private void ComboBoxPorts_SelectedIndexChanged(object sender, EventArgs e)
         {
             
             // The status reads "connected" only when the selected port is the one the meter
@@ -651,8 +651,8 @@ namespace RENMEMEX
                     ProPageBtn.Enabled = false;
                     NextPageBtn.Enabled = false;
                     textBoxPage.Enabled = false;
-                    // Clearing here and resetting num keep the progress and page counts tied to
-                    // this transfer only. Case "44" re-enables the controls disabled here.
+                    // Clearing here and resetting receivedCount keep the progress and page counts
+                    // tied to this transfer only. Case "44" re-enables the controls disabled here.
                     _devices.Clear();
                     devicesData.Clear();
                     
@@ -661,7 +661,7 @@ namespace RENMEMEX
                     textBoxPage.Text = "1";
                     _oldText = textBoxPage.Text;
                     progressBarTabel.Value = 0;
-                    num = 0;
+                    receivedCount = 0;
                     progressBarTabel.Visible = true;
 
                    
@@ -692,7 +692,7 @@ namespace RENMEMEX
         void GetData()
         {
             // The timer starts before the request, so the first record must arrive within 3 s.
-            T.Start();
+            _responseTimer.Start();
             byte[] data = new byte[] { 0xAA, 0x0B, 0x33, 0x00, 0x00,0x01,
             0x00, 0x00, 0x00, 0x00, 0x55 };
 

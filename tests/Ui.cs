@@ -175,7 +175,7 @@ static class Ui
     /// <summary>Closes the form; its timer, which outlives it here as the program never does, stops too.</summary>
     public static void Close(Form1 form) => Run(() =>
     {
-        Field<System.Windows.Forms.Timer>(form, "T").Stop();
+        Field<System.Windows.Forms.Timer>(form, "_responseTimer").Stop();
         form.Close();
     });
 
