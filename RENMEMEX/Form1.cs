@@ -801,11 +801,9 @@ namespace RENMEMEX
                 try
                 {
                     // 获取用户选择的保存路径
-                    string selectedFolder = saveFileDialog.FileName.ToString();
-                    string localPath = selectedFolder;
-                    FileName = localPath;
+                    string localPath = saveFileDialog.FileName;
                     // 使用 FileInfo 的方式设置文件名
-                    FileInfo newFile = new FileInfo(FileName);
+                    FileInfo newFile = new FileInfo(localPath);
 
                     // 创建 Excel 包
                     using (ExcelPackage Mypackage = new ExcelPackage(newFile))
@@ -1061,13 +1059,12 @@ namespace RENMEMEX
         private void setRecordData(int pageNo)
         {
             int size;
-            int tabOffset = pageNo;
             // Only the last page can be partial. For example, with 120 records, page 3 has 150 >
             // 120, so size = 120 - 100 = 20. pageNo must be 1..maxPage or the index goes out of
             // range.
-            if (tabOffset * 50 > _devices.Count)
+            if (pageNo * 50 > _devices.Count)
             {
-                size = (_devices.Count - ((tabOffset - 1) * 50));
+                size = (_devices.Count - ((pageNo - 1) * 50));
             }
             else
             {
@@ -1076,7 +1073,7 @@ namespace RENMEMEX
             this.Invoke(new MethodInvoker(() => 
             {
                 devicesData.Clear();
-                int offset = (tabOffset - 1) * 50;
+                int offset = (pageNo - 1) * 50;
                 for (int i = 0; i < size; i++)
                 {
                     devicesData.Add(_devices[offset + i]);

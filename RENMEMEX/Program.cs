@@ -31,11 +31,8 @@ namespace RENMEMEX
                 return null;
             };
 
-            // 1. 创建 CultureInfo 对象
-            System.Globalization.CultureInfo customCulture = new System.Globalization.CultureInfo("en-US");
-
-            // 2. 设置当前线程的 UI 文化
-            System.Threading.Thread.CurrentThread.CurrentUICulture = customCulture;
+            // 设置当前线程的 UI 文化
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo("en-US");
             // Only the UI culture is forced to en-US, so number and date formatting still follow
             // the system.
             Application.EnableVisualStyles();

@@ -216,17 +216,13 @@ namespace RENMEMEX
                             break;
                         }
                         // 成功获取完整帧
-                        byte[] completePacket1 = new byte[totalLength];
-                        // Takes the same leading totalLength bytes that were checked. A separate
-                        // array is needed because the posted handler runs after the buffer has
-                        // changed.
-                        Array.Copy(_dataBuffer.ToArray(), 0, completePacket1, 0, totalLength);
-
+                        // completePacket is a copy, so the handler posted below, which runs later,
+                        // does not see the buffer change.
                         // 从缓冲区移除已处理的数据
                         _dataBuffer.RemoveRange(0, totalLength);
                         // 在UI线程中触发事件
                         _syncContext.Post(_ => {
-                            DataReceived?.Invoke(this, completePacket1);
+                            DataReceived?.Invoke(this, completePacket);
                         }, null);
                     }
                 }
@@ -311,12 +307,11 @@ namespace RENMEMEX
             }
 
             // 5. 验证结束符
-            byte expectedEnd = FRAME_END;
             int endIndex = frameLength - 1;
 
             // Only the leading 0xBB is dropped, so a later 0xBB can start the next try, which the
             // caller makes at once. A length below the smallest frame is such a false start too.
-            if (frameLength < MIN_FRAME_SIZE || _dataBuffer[endIndex] != expectedEnd)
+            if (frameLength < MIN_FRAME_SIZE || _dataBuffer[endIndex] != FRAME_END)
             {
                 // 结束符不匹配，丢弃起始符继续查找
                 _dataBuffer.RemoveAt(0);
