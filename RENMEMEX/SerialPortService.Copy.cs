@@ -164,15 +164,12 @@ namespace RENMEMEX
 
                         // 从缓冲区中移除已经处理的数据包，并在UI线程中触发事件
                         {
-                            // Each packet gets its own array because the posted handler runs
-                            // later, after the buffer has been changed.
-                            byte[] completePacket2 = new byte[packetLength];
-                            Array.Copy(_dataBuffer.ToArray(), 0, completePacket2, 0, packetLength);
-
+                            // completePacket is a copy, so the handler posted below, which runs
+                            // later, does not see the buffer change.
                             _dataBuffer.RemoveRange(0, packetLength);
 
                             _syncContext.Post(_ =>
-                           DataReceived?.Invoke(this, completePacket2),
+                           DataReceived?.Invoke(this, completePacket),
                             null);
                         }
                     }
@@ -242,14 +239,12 @@ namespace RENMEMEX
                 return false;
             }
 
-            byte expectedP2 = 0x55;
-
-            int actualP2Index = expectedLength - 1;
+            int endIndex = expectedLength - 1;
 
             // A missing trailer, or a length below the 4-byte minimum, means this 0xBB was not a
             // real header. Only that byte is dropped, and the caller, seeing bytes go, searches for
             // the next header at once.
-            if (expectedLength < 4 || _dataBuffer[actualP2Index] != expectedP2)
+            if (expectedLength < 4 || _dataBuffer[endIndex] != 0x55)
             {
                 _dataBuffer.RemoveAt(0);
                 return false;
