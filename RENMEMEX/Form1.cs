@@ -778,12 +778,12 @@ namespace RENMEMEX
         {
             if(_devices.Count != 0)
             {
-                this.ExportThreeToExcel(string.Format("form_{0:yyyyMMdd_HHmmss}", DateTime.Now));
+                this.ExportToExcel(string.Format("form_{0:yyyyMMdd_HHmmss}", DateTime.Now));
             }
             
         }
 
-        public void ExportThreeToExcel(string FileName)
+        public void ExportToExcel(string FileName)
         {
             // 创建保存对话框   
             SaveFileDialog saveFileDialog = new SaveFileDialog();

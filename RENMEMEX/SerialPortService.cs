@@ -193,7 +193,7 @@ namespace RENMEMEX
                 lock (_bufferLock)
                 {
                     // 追加新数据到缓冲区
-                    // 新增缓冲区大小检查
+                    // 缓冲区大小检查
                     if (_dataBuffer.Count + actualRead > BUFFER_MAX_SIZE)
                     {
                         _dataBuffer.Clear(); // 丢弃过大数据
